@@ -77,7 +77,7 @@ namespace PagedDataGrid
 
         public void ResetMyDataSource()
         {
-            this.dataGrid = null;
+            this.dataGrid.DataContext = null;
         }
 
         RoutedUICommand nextCmd = new RoutedUICommand();
