@@ -53,11 +53,16 @@ namespace PagedDataGrid
                     AllPosition += 1;
                 }
                 this.txtPageCount.Text = AllPosition.ToString();
-                // With no rows, CurrentPosition keeps its previous value and no combo entry is
-                // selected, so no page is drawn.
+                // With no rows, CurrentPosition goes back to 0, equal to the page count, so no
+                // paging button is enabled, and the grid is cleared.
                 if (AllRowCount > 0)
                 {
                     CurrentPosition = 1;
+                }
+                else
+                {
+                    CurrentPosition = 0;
+                    ResetMyDataSource();
                 }
                 comboGoTo.Items.Clear();
                 for (int i = 1; i <= AllPosition; i++)
