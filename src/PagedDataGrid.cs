@@ -62,7 +62,7 @@ namespace PagedDataGrid
                 else
                 {
                     CurrentPosition = 0;
-                    ResetMyDataSource();
+                    this.dataGrid.DataContext = null;
                 }
                 comboGoTo.Items.Clear();
                 for (int i = 1; i <= AllPosition; i++)
@@ -82,6 +82,8 @@ namespace PagedDataGrid
 
         public void ResetMyDataSource()
         {
+            this.MyDataContext = null;
+            this.comboGoTo.Items.Clear();
             this.dataGrid.DataContext = null;
         }
 
@@ -134,6 +136,9 @@ namespace PagedDataGrid
             // assigned again.
             dataGrid.DataContext = null;
             dataGrid.DataContext = tempTable;
+            // Keeps the jump-to combo on the page shown; when a button moved the page, this
+            // raises comboGoTo_SelectionChanged, which draws the same page once more.
+            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
 
         private void firstCmd_CanExecuted(object sender, CanExecuteRoutedEventArgs e)
