@@ -107,10 +107,12 @@ namespace PagedDataGrid
             butPrevious.Command = previousCmd;
         }
         #region 第一页
+        // Each button selects its page in the jump-to combo, and comboGoTo_SelectionChanged draws
+        // it, so the combo always shows the page drawn.
         private void firstCmd_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             this.CurrentPosition = 1;
-            RefreshPage();
+            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
         private void RefreshPage()
         {
@@ -136,9 +138,6 @@ namespace PagedDataGrid
             // assigned again.
             dataGrid.DataContext = null;
             dataGrid.DataContext = tempTable;
-            // Keeps the jump-to combo on the page shown; when a button moved the page, this
-            // raises comboGoTo_SelectionChanged, which draws the same page once more.
-            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
 
         private void firstCmd_CanExecuted(object sender, CanExecuteRoutedEventArgs e)
@@ -163,7 +162,7 @@ namespace PagedDataGrid
         private void lastCmd_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             this.CurrentPosition = AllPosition;
-            RefreshPage();
+            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
 
         private void lastCmd_CanExecuted(object sender, CanExecuteRoutedEventArgs e)
@@ -188,7 +187,7 @@ namespace PagedDataGrid
         private void nextCmd_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             CurrentPosition++;
-            RefreshPage();
+            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
 
         private void nextCmd_CanExecuted(object sender, CanExecuteRoutedEventArgs e)
@@ -215,7 +214,7 @@ namespace PagedDataGrid
         private void previousCmd_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             CurrentPosition--;
-            RefreshPage();
+            comboGoTo.SelectedIndex = CurrentPosition - 1;
         }
 
         private void previousCmd_CanExecuted(object sender, CanExecuteRoutedEventArgs e)
