@@ -116,7 +116,7 @@ namespace PagedDataGrid
         }
         private void RefreshPage()
         {
-            var tempTable = this.MyTempContext.Clone();
+            var tempTable = this.MyTempContext;
             // Rows for page p run from (p-1)*DataCountPerPage up to but not including
             // p*DataCountPerPage; page 3 of 2500 at 1000 per page covers 2000 to 2999.
             for (int i = (CurrentPosition - 1) * DataCountPerPage; i < CurrentPosition * DataCountPerPage; i++)
